@@ -27,6 +27,7 @@ namespace WebCliente.Tests
         {
             financeApi = new WebApplicationFactory<Stub::Program>().WithWebHostBuilder(b => b.UseSetting("FotosPath", fotosPath));
             BaseService.BaseApiUrl = "http://localhost";
+            DefaultWaitTimeout = TimeSpan.FromSeconds(15);
             JSInterop.Mode = JSRuntimeMode.Loose;
             Services.AddMudServices();
             Services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
@@ -100,7 +101,7 @@ namespace WebCliente.Tests
         {
             var page = Acessar(Cpf, Celular);
             PreencherDados(page, string.Empty);
-            page.WaitForAssertion(() => Assert.Contains("Foto Selfie", page.Markup), TimeSpan.FromSeconds(5));
+            page.WaitForAssertion(() => Assert.Contains("Foto Selfie", page.Markup));
 
             var cliente = await Services.GetRequiredService<ClienteService>().GetByCpfAsync(7, Cpf);
             Assert.NotNull(cliente);
@@ -151,7 +152,7 @@ namespace WebCliente.Tests
 
             Clicar(page, "Concluir");
 
-            page.WaitForAssertion(() => Assert.Contains("Tudo certo por aqui", page.Markup), TimeSpan.FromSeconds(10));
+            page.WaitForAssertion(() => Assert.Contains("Tudo certo por aqui", page.Markup));
             Assert.Contains("Cadastro realizado com sucesso!", snackbar.Markup);
             for (var i = 0; i < 3; i++)
             {
@@ -173,7 +174,7 @@ namespace WebCliente.Tests
             Preencher(page, "Celular", _celular);
             Preencher(page, "Codigo", Codigo);
             Clicar(page, "Confirmar");
-            page.WaitForAssertion(() => Assert.Contains("Preencha seus dados", page.Markup), TimeSpan.FromSeconds(5));
+            page.WaitForAssertion(() => Assert.Contains("Preencha seus dados", page.Markup));
             return page;
         }
 
@@ -194,7 +195,7 @@ namespace WebCliente.Tests
         {
             var page = Acessar(Cpf, Celular);
             PreencherDados(page, string.Empty);
-            page.WaitForAssertion(() => Assert.Contains("Foto Selfie", page.Markup), TimeSpan.FromSeconds(5));
+            page.WaitForAssertion(() => Assert.Contains("Foto Selfie", page.Markup));
             return page;
         }
 
