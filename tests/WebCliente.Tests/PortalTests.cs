@@ -99,9 +99,7 @@ namespace WebCliente.Tests
         [Fact]
         public async Task Dados_GravaClienteEUsaOCodigo()
         {
-            var page = Acessar(Cpf, Celular);
-            PreencherDados(page, string.Empty);
-            page.WaitForAssertion(() => Assert.Contains("Foto Selfie", page.Markup));
+            AcessarEGravar();
 
             var cliente = await Services.GetRequiredService<ClienteService>().GetByCpfAsync(7, Cpf);
             Assert.NotNull(cliente);
