@@ -70,11 +70,7 @@ namespace WebCliente.Tests
         public void Acesso_RecusaCodigoQueNaoServe(string _cpf, string _celular, string _codigo, int _sms, int _ativo, int? _idCliente, string _mensagem)
         {
             CriarAcesso(_sms, _ativo, _idCliente);
-            var page = Render<WebCliente.Pages.Index>();
-            Preencher(page, "CPF", _cpf);
-            Preencher(page, "Celular", _celular);
-            Preencher(page, "Codigo", _codigo);
-            Clicar(page, "Confirmar");
+            var page = ConfirmarAcesso(_cpf, _celular, _codigo);
 
             snackbar.WaitForAssertion(() => Assert.Contains(_mensagem, snackbar.Markup));
             Assert.DoesNotContain("Preencha seus dados", page.Markup);
@@ -164,14 +160,20 @@ namespace WebCliente.Tests
             Assert.True(Services.GetRequiredService<AcessoService>().PostAsync(acesso).Result > 0);
         }
 
-        private IRenderedComponent<WebCliente.Pages.Index> Acessar(string _cpf, string _celular)
+        private IRenderedComponent<WebCliente.Pages.Index> ConfirmarAcesso(string _cpf, string _celular, string _codigo)
         {
-            CriarAcesso();
             var page = Render<WebCliente.Pages.Index>();
             Preencher(page, "CPF", _cpf);
             Preencher(page, "Celular", _celular);
-            Preencher(page, "Codigo", Codigo);
+            Preencher(page, "Codigo", _codigo);
             Clicar(page, "Confirmar");
+            return page;
+        }
+
+        private IRenderedComponent<WebCliente.Pages.Index> Acessar(string _cpf, string _celular)
+        {
+            CriarAcesso();
+            var page = ConfirmarAcesso(_cpf, _celular, Codigo);
             page.WaitForAssertion(() => Assert.Contains("Preencha seus dados", page.Markup));
             return page;
         }
