@@ -12,7 +12,7 @@ namespace WebCliente.Services
         {
             try
             {
-                var urlFilter = BaseApiUrl + "/Acesso";
+                var urlFilter = BaseApiUrl + $"/Acesso?cpf={Uri.EscapeDataString(_cpf)}&codigo={Uri.EscapeDataString(_codigo)}";
                 Console.WriteLine($"urlFilter: {urlFilter}");
                 Console.WriteLine($"GetByFilterAsync: {_cpf}");
                 HttpResponseMessage response = await httpClient.GetAsync(urlFilter);

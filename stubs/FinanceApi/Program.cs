@@ -14,9 +14,9 @@ var clientes = new List<ClienteDTO>();
 var fotosPath = Path.Combine(app.Environment.ContentRootPath, app.Configuration["FotosPath"] ?? "fotos");
 var ceps = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Path.Combine(app.Environment.ContentRootPath, "ceps.json")))!;
 
-app.MapGet("/Acesso", () =>
+app.MapGet("/Acesso", (string? cpf, string? codigo) =>
 {
-    lock (acessos) { return acessos.ToList(); }
+    lock (acessos) { return acessos.Where(a => a.Cpf == cpf && a.Codigo == codigo).ToList(); }
 });
 
 app.MapPost("/Acesso", (AcessoDTO _acesso) =>

@@ -22,6 +22,7 @@ namespace WebCliente.Tests
         private readonly string fotosPath = Directory.CreateTempSubdirectory().FullName;
         private readonly WebApplicationFactory<Stub::Program> financeApi;
         private readonly IRenderedComponent<MudSnackbarProvider> snackbar;
+        private readonly List<string> respostas = new();
 
         public PortalTests()
         {
@@ -32,7 +33,7 @@ namespace WebCliente.Tests
             Services.AddMudServices();
             Services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
                 .AddInMemoryCollection(new Dictionary<string, string?> { ["BuscaCEPEndpoint"] = "http://localhost/ws/%cep%/json/" }).Build());
-            Services.AddSingleton(financeApi.CreateClient());
+            Services.AddSingleton(financeApi.CreateDefaultClient(new Gravador(respostas)));
             Services.AddScoped<AcessoService>();
             Services.AddScoped<ClienteService>();
             snackbar = Render<MudSnackbarProvider>();
@@ -51,13 +52,15 @@ namespace WebCliente.Tests
         }
 
         [Fact]
-        public void Acesso_CodigoCertoLevaAosDados()
+        public async Task Acesso_CodigoCertoLevaAosDados()
         {
+            await Services.GetRequiredService<AcessoService>().PostAsync(new AcessoDTO { Cpf = "11144477735", Celular = Celular, Codigo = "OUTRO9", Sms = 1, Ativo = 1, IdUsuario = 7 });
             var page = Acessar("529.982.247-25", "(11) 98888-7777");
 
             Assert.Equal(Codigo, Campo(page, "Codigo").GetAttribute("value"));
             Assert.Equal(Cpf, Campo(page, "CPF").GetAttribute("value"));
             Assert.Equal(Celular, Campo(page, "Celular").GetAttribute("value"));
+            Assert.DoesNotContain(respostas, r => r.Contains("OUTRO9"));
         }
 
         [Theory]
@@ -212,6 +215,25 @@ namespace WebCliente.Tests
         private static void Clicar(IRenderedComponent<WebCliente.Pages.Index> _page, string _texto)
         {
             _page.FindAll("button").Single(b => b.TextContent == _texto).Click();
+        }
+
+        // Guarda o corpo de cada resposta que o app recebe da Finance API.
+        private class Gravador : DelegatingHandler
+        {
+            private readonly List<string> respostas;
+
+            public Gravador(List<string> _respostas)
+            {
+                respostas = _respostas;
+            }
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage _request, CancellationToken _token)
+            {
+                var response = await base.SendAsync(_request, _token);
+                var corpo = await response.Content.ReadAsStringAsync();
+                lock (respostas) { respostas.Add(corpo); }
+                return response;
+            }
         }
 
         protected override void Dispose(bool _disposing)
