@@ -132,6 +132,9 @@ namespace WebCliente.Tests
             page.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(imagem, "selfie.png", contentType: "image/png"));
             page.WaitForAssertion(() => Assert.Contains("data:image/png;base64," + Convert.ToBase64String(imagem), page.FindAll("img").Select(i => i.GetAttribute("src"))));
 
+            page.FindComponents<InputFile>()[2].UploadFiles(InputFileContent.CreateFromBinary(new byte[3000000], "comprovante.png", contentType: "image/png"));
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("img[src^='data:image/png']").Count));
+
             page.FindComponents<InputFile>()[1].UploadFiles(InputFileContent.CreateFromBinary(new byte[3100000], "documento.png", contentType: "image/png"));
             snackbar.WaitForAssertion(() => Assert.Contains("Arquivo deve ter no máximo 3MB!", snackbar.Markup));
         }
