@@ -454,7 +454,7 @@ public partial class Index
 
                 var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
-                await stream.ReadAsync(newBuffer);
+                await stream.ReadExactlyAsync(newBuffer);
                 newFileSelfie = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
                 sendFileSelfie = true;
 
@@ -493,7 +493,7 @@ public partial class Index
 
                 var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
-                await stream.ReadAsync(newBuffer);
+                await stream.ReadExactlyAsync(newBuffer);
                 newFileDocumento = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
                 sendFileDocumento = true;
 
@@ -532,7 +532,7 @@ public partial class Index
 
                 var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
-                await stream.ReadAsync(newBuffer);
+                await stream.ReadExactlyAsync(newBuffer);
                 newFileComprovante = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
                 sendFileComprovante = true;
 
