@@ -452,7 +452,7 @@ public partial class Index
             {
                 sendFileSelfie = false;
 
-                var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
+                using var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
                 await stream.ReadExactlyAsync(newBuffer);
                 newFileSelfie = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
@@ -491,7 +491,7 @@ public partial class Index
             {
                 sendFileDocumento = false;
 
-                var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
+                using var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
                 await stream.ReadExactlyAsync(newBuffer);
                 newFileDocumento = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
@@ -530,7 +530,7 @@ public partial class Index
             {
                 sendFileComprovante = false;
 
-                var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
+                using var stream = file.OpenReadStream(maxAllowedSize: maxFileSize);
                 byte[] newBuffer = new byte[stream.Length];
                 await stream.ReadExactlyAsync(newBuffer);
                 newFileComprovante = "data:" + file.ContentType + ";base64," + Convert.ToBase64String(newBuffer);
