@@ -382,6 +382,7 @@ public partial class Index
         NewEditEntity.Cidade = endereco.localidade;
         NewEditEntity.Uf = endereco.uf;
 
+        isSeek = false;
         IconSeekBuscaCep = Icons.Material.Filled.Search;
 
         await myMudTextNumero!.FocusAsync();
