@@ -320,12 +320,16 @@ public partial class Index
 
         await InvokeAsync(StateHasChanged);
 
+        var falhaFotos = false;
         var taskFoto1 = Task.Run(async () =>
         {
             if (sendFileSelfie && !string.IsNullOrEmpty(newFileSelfie))
             {
                 var base64 = newFileSelfie.Split(",");
-                await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 1, base64[1]);
+                if (!await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 1, base64[1]))
+                {
+                    falhaFotos = true;
+                }
                 Console.WriteLine($"[sendFileSelfie] {sendFileSelfie}");
             }
         });
@@ -335,7 +339,10 @@ public partial class Index
             if (sendFileDocumento && !string.IsNullOrEmpty(newFileDocumento))
             {
                 var base64 = newFileDocumento.Split(",");
-                await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 2, base64[1]);
+                if (!await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 2, base64[1]))
+                {
+                    falhaFotos = true;
+                }
                 Console.WriteLine("[newFileDocumento] " + newFileDocumento);
             }
         });
@@ -345,12 +352,24 @@ public partial class Index
             if (sendFileComprovante && !string.IsNullOrEmpty(newFileComprovante))
             {
                 var base64 = newFileComprovante.Split(",");
-                await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 3, base64[1]);
+                if (!await clienteService!.PostFotoAsync(AcessoEntity.IdUsuario, AcessoEntity.IdCliente.Value, 3, base64[1]))
+                {
+                    falhaFotos = true;
+                }
                 Console.WriteLine("[newFileComprovante] " + newFileComprovante);
             }
         });
 
         await Task.WhenAll(taskFoto1, taskFoto2, taskFoto3);
+
+        if (falhaFotos)
+        {
+            snackbarService!.Add("Ops! Houve algum erro ao enviar as fotos!", Severity.Error);
+            isFotosConfirm = false;
+            isRequest = false;
+            StateHasChanged();
+            return;
+        }
 
         isFoto = true;
         isRequest = false;

@@ -150,6 +150,14 @@ namespace WebCliente.Tests
             }
             page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("img[src^='data:image/png']").Count));
 
+            Directory.Delete(fotosPath);
+            File.WriteAllText(fotosPath, string.Empty);
+            Clicar(page, "Concluir");
+            snackbar.WaitForAssertion(() => Assert.Contains("Ops! Houve algum erro ao enviar as fotos!", snackbar.Markup));
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("button[disabled]")));
+            Assert.DoesNotContain("Cadastro realizado com sucesso!", snackbar.Markup);
+            File.Delete(fotosPath);
+
             Clicar(page, "Concluir");
 
             page.WaitForAssertion(() => Assert.Contains("Tudo certo por aqui", page.Markup));
