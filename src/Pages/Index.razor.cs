@@ -300,7 +300,7 @@ public partial class Index
         isRequest = true;
         StateHasChanged();
 
-        if (AcessoEntity.IdCliente! <= 0)
+        if (AcessoEntity.IdCliente <= 0)
         {
             snackbarService!.Add("AVISO: Codigo de cliente inválido [Erro: 001]!", Severity.Error);
             isFotosConfirm = false;
